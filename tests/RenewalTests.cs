@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Windows.Forms;
 using Xunit;
 
 namespace LanviNo
@@ -34,18 +33,18 @@ namespace LanviNo
             string apache = Path.Combine(TestInstallation.Lay(), "Apache Software Foundation");
             Directory.Move(Path.Combine(apache, "Apache2.4"), Path.Combine(apache, "Apache2.2"));
 
-            new KeyStoreUpdater(new RichTextBox()).Excecute();
+            TestInstallation.Run();
 
-            Assert.Contains(MarkedLine, File.ReadAllLines(Directory.GetFiles(apache, "system.js", SearchOption.AllDirectories)[0]));
+            Assert.Contains(MarkedLine, File.ReadAllLines(TestInstallation.SystemJsPath(Path.GetDirectoryName(apache)).Replace("Apache2.4", "Apache2.2")));
         }
 
         [Fact]
         public void RerunLeavesTheMarkedVersionAsItIs()
         {
             string systemJs = TestInstallation.SystemJsPath(TestInstallation.Lay());
-            new KeyStoreUpdater(new RichTextBox()).Excecute();
+            TestInstallation.Run();
 
-            new KeyStoreUpdater(new RichTextBox()).Excecute();
+            TestInstallation.Run();
 
             Assert.Contains(MarkedLine, File.ReadAllLines(systemJs));
         }

@@ -48,10 +48,16 @@ namespace LanviNo
             return Path.Combine(installDir, RccConstants.SYSTEM_JS_PATH);
         }
 
+        /// <summary>Runs KeyStoreUpdater alone, without the main form.</summary>
+        public static void Run()
+        {
+            new KeyStoreUpdater(new RichTextBox()).Excecute();
+        }
+
         /// <summary>Runs KeyStoreUpdater alone and returns the message it fails with.</summary>
         public static string Failure()
         {
-            return Assert.Throws<Exception>(() => new KeyStoreUpdater(new RichTextBox()).Excecute()).Message;
+            return Assert.Throws<Exception>(() => Run()).Message;
         }
     }
 }
