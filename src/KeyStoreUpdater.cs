@@ -45,7 +45,9 @@ namespace LanviNo
 
             // Throws NullReferenceException rather than the product message if the version key or
             // value is absent.
-            string version = (string)Registry.LocalMachine.OpenSubKey(RccConstants.REGISTRY_VERSION_KEY).GetValue("version");
+            key = Registry.LocalMachine.OpenSubKey(RccConstants.REGISTRY_VERSION_KEY);
+            string version = (string)key.GetValue("version");
+            key.Close();
             if(!IsAvailableVersion(version))
             {
                 throw new Exception(RccConstants.MSG_DO_NOT_NEED_TO_UPDATE);
