@@ -1,7 +1,6 @@
 using Microsoft.Win32;
 using System;
 using System.IO;
-using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 
@@ -71,7 +70,6 @@ namespace LanviNo
 
             // update system.js in {IA}
             textBox.Text = textBox.Text + Environment.NewLine + RccConstants.MSG_VERSION_DONE;
-            return;
         }
 
         /// <summary>
