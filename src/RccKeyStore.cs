@@ -20,18 +20,16 @@ namespace LanviNo
             // コピー先に存在する場合はバックアップする
             if (File.Exists(path))
             {
-                var now = DateTime.Now;
                 // Second-level stamp, e.g. "keystore_20240101093000"; two runs in the same second
                 // overwrite the same backup.
-                string name = now.ToString("yyyyMMddHHmmss");
-                File.Copy(path, path + "_" + name, true);
+                File.Copy(path, path + "_" + DateTime.Now.ToString("yyyyMMddHHmmss"), true);
             }
 
             FileStream fsWrite = null;
             BinaryReader br = null;
             try
             {
-                fsWrite = new FileStream(path, System.IO.FileMode.Create);
+                fsWrite = new FileStream(path, FileMode.Create);
 
                 // Assumes a seekable stream under 2 GB; the whole resource is read into memory and
                 // written in one call.
