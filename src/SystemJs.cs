@@ -42,8 +42,7 @@ namespace LanviNo
                     var updatedVersion = orgVersion + RccConstants.UPDATE_VERSION_SUFFIX;
                     // Replace changes every occurrence of the version on that line, not only the
                     // one after the key.
-                    line = line.Replace(orgVersion, updatedVersion);
-                    lines[i] = line;
+                    lines[i] = line.Replace(orgVersion, updatedVersion);
                     found = true;
                     // Only the first matching line is changed.
                     break;
